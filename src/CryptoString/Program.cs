@@ -48,9 +48,9 @@ namespace syraVo.Util.CryptoString.Client
 
         }
 
-        static void ShowDecrypt(String messageToEncrypt, String secret)
+        static void ShowDecrypt(String messageToDecrypt, String secret)
         {
-            var decryptedString = Context.Decrypt(messageToEncrypt, secret);
+            var decryptedString = Context.Decrypt(messageToDecrypt, secret);
 
             ConsoleColor originalForeGroundColor = Console.ForegroundColor;
             ConsoleColor originalBackGroundColor = Console.BackgroundColor;
@@ -74,10 +74,10 @@ namespace syraVo.Util.CryptoString.Client
             Console.BackgroundColor = originalBackGroundColor;
         }
 
-        static void ShowEncrypt(String messageToDecrypt, String secret)
+        static void ShowEncrypt(String messageToEncrypt, String secret)
         {
                                     
-            var encryptedString = Context.Encrypt(messageToDecrypt, secret);
+            var encryptedString = Context.Encrypt(messageToEncrypt, secret);
 
             ConsoleColor originalForeGroundColor = Console.ForegroundColor;
             ConsoleColor originalBackGroundColor = Console.BackgroundColor;
